@@ -37,7 +37,8 @@ namespace Microsoft.SqlServer.Management.Smo
 
     public class PropertyCollection : List<Property>
     {
-        internal Property this[string name] => Find(property => property.Name == name) ?? throw new ArgumentException("Unknown property " + name);
+        internal Property this[string name] =>
+            Find(property => property.Name == name) ?? throw new ArgumentException("Unknown property " + name);
 
         public SqlPropertyInfo GetPropertyInfo(string name) => this[name];
 
@@ -45,7 +46,8 @@ namespace Microsoft.SqlServer.Management.Smo
         internal void Add(string line)
         {
             string name = line.Substring(0, line.IndexOf('='));
-            Add(new Property { Owner = this, Name = name.TrimStart('*', '+'), Expensive = name.Contains('*'), Writable = name.Contains('+'), Text = line.Substring(name.Length + 1) });
+            Add(new Property { Owner = this, Name = name.TrimStart('*', '+'), Expensive = name.Contains('*'),
+                Writable = name.Contains('+'), Text = line.Substring(name.Length + 1) });
         }
 
         internal void Fetch(bool allProperties)

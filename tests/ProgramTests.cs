@@ -21,7 +21,8 @@ namespace Using.Tests
             return output.ToString();
         }
 
-        private static string Part(int part) => Output.Split(new[] { "---------------\n", "-----Initialized----------\n" }, StringSplitOptions.None)[part];
+        private static string Part(int part) =>
+            Output.Split(new[] { "---------------\n", "-----Initialized----------\n" }, StringSplitOptions.None)[part];
 
         private static string Entry(string name, bool retrieved, bool expensive, bool writable, string value)
         {
@@ -49,7 +50,8 @@ namespace Using.Tests
         public void InitializedDatabaseNumbersPropertiesAndChecksDatabaseMembers()
         {
             string part = Part(2);
-            Assert.StartsWith("1  CompatibilityLevel has property: True\n" + Entry("CompatibilityLevel", true, false, true, "Version160"), part);
+            Assert.StartsWith("1  CompatibilityLevel has property: True\n"
+                + Entry("CompatibilityLevel", true, false, true, "Version160"), part);
             Assert.Contains("39  RecoveryModel has property: False\n" + Entry("RecoveryModel", true, false, true, "Full"), part);
         }
 

@@ -56,7 +56,7 @@ namespace Using
             Console.WriteLine("-----Initialized----------");
             int i = 0;
 
-            System.Type type = ((Object)database).GetType();
+            Type type = database.GetType();
 
             foreach (Microsoft.SqlServer.Management.Smo.Property property in database.Properties)
             {

@@ -10,7 +10,7 @@ namespace Using
         /// Writes one metadata entry as seven lines, each flag on its own line; reading Value may
         /// fetch the property from the server.
         /// </summary>
-        private static void PropertyOut(Microsoft.SqlServer.Management.Smo.Property property, TextWriter textWriter)
+        private static void PropertyOut(Property property, TextWriter textWriter)
         {
             textWriter.WriteLine("Name:\t" + property.Name + ", ");
             textWriter.WriteLine("  Readable:\t" + property.Readable + ", ");
@@ -30,10 +30,10 @@ namespace Using
 
             Console.WriteLine(server.Properties.Count);
             // This looks up the metadata descriptor for InstanceName without reading its value.
-            Microsoft.SqlServer.Management.Smo.SqlPropertyInfo pInfo = server.Properties.GetPropertyInfo("InstanceName");
+            SqlPropertyInfo pInfo = server.Properties.GetPropertyInfo("InstanceName");
 
 
-            foreach (Microsoft.SqlServer.Management.Smo.Property property in server.Properties)
+            foreach (Property property in server.Properties)
             {
                 PropertyOut(property, Console.Out);
             }
@@ -44,7 +44,7 @@ namespace Using
             Database database = server.Databases[0];
             Console.WriteLine("---------------");
             Console.WriteLine(database.CreateDate);
-            foreach (Microsoft.SqlServer.Management.Smo.Property property in database.Properties)
+            foreach (Property property in database.Properties)
             {
                 PropertyOut(property, Console.Out);
             }
@@ -58,7 +58,7 @@ namespace Using
 
             Type type = database.GetType();
 
-            foreach (Microsoft.SqlServer.Management.Smo.Property property in database.Properties)
+            foreach (Property property in database.Properties)
             {
                 // The counter starts at 0 and increments first, so numbering runs from 1 up to the
                 // property count.
